@@ -92,7 +92,7 @@ namespace System.Data.OleDb
         {
             if (x is DBNull || y is DBNull)
             {
-                return (y is DBNull ? 0 : -1) - (x is DBNull ? 0 : -1);
+                return (x is DBNull ? 0 : 1) - (y is DBNull ? 0 : 1);
             }
 
             if ((x is long || x is double) && (y is long || y is double))
