@@ -1,4 +1,5 @@
 // Stand-in for the Windows OLE DB provider (System.Data.OleDb with Jet 4.0): reads Access files through mdbtools.
+using System.Buffers.Binary;
 using System.IO;
 using System.Text;
 
@@ -77,11 +78,8 @@ namespace System.Data.OleDb
                 header[MaskedOffset + i] ^= keyStream[i];
             }
 
-            byte[] dateMask = BitConverter.GetBytes((int)BitConverter.ToDouble(header, CreationDateOffset));
-            if (!BitConverter.IsLittleEndian)
-            {
-                Array.Reverse(dateMask);
-            }
+            byte[] dateMask = new byte[4];
+            BinaryPrimitives.WriteInt32LittleEndian(dateMask, (int)BinaryPrimitives.ReadDoubleLittleEndian(header.AsSpan(CreationDateOffset)));
 
             byte[] password = new byte[PasswordLength];
             for (int i = 0; i < PasswordLength; i++)
