@@ -46,7 +46,8 @@ namespace System.Data.OleDb
                 stream.ReadExactly(header);
             }
 
-            if (ReadStoredPassword(header) != _password)
+            string storedPassword = ReadStoredPassword(header);
+            if (storedPassword.Length > 0 && storedPassword != _password)
             {
                 throw new OleDbException("Not a valid password.", unchecked((int)0x80040E4D));
             }

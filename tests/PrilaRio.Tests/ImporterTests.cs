@@ -23,6 +23,7 @@ namespace PrilaRio.Tests
             var (exitCode, output, _) = ProgramRun.Run("", "--input", Fixture("sample.mdb"), "--validate-only");
             Assert.Equal(ImporterExitCodes.Success, exitCode);
             Assert.Contains("SUCCESS: Password validated.", output);
+            Assert.Equal(ImporterExitCodes.Success, ProgramRun.Run("geheim\n", "--input", Fixture("sample.mdb"), "--validate-only", "--password").ExitCode);
 
             string[] args = { "--input", Fixture("sample-password.mdb"), "--validate-only" };
             Assert.Equal(ImporterExitCodes.PasswordRequired, ProgramRun.Run("", args).ExitCode);
