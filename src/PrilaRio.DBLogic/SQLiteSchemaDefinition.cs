@@ -864,7 +864,7 @@ public static class SQLiteSchemaDefinition
             $"BEGIN SELECT RAISE(ABORT, 'Default {accountLabel} Account structural fields cannot be changed'); END;";
     }
 
-    // FR-IMPORT-1.2: Import Profiles Table SQL
+    // Import Profiles Table SQL
     public static string GetImportProfilesTableSql()
     {
         return
@@ -892,7 +892,7 @@ public static class SQLiteSchemaDefinition
             $"    FOREIGN KEY (AccountID) REFERENCES Accounts (AccountID));";
     }
 
-    // FR-IMPORT-1.3: Import Rules Table SQL
+    // Import Rules Table SQL
     public static string GetImportRulesTableSql()
     {
         return
@@ -996,10 +996,10 @@ public static class SQLiteSchemaDefinition
         // Templates table
         sqlStatements.AddRange(GetTemplatesTableSql());
 
-        // FR-IMPORT-1.2: Import Profiles table
+        // Import Profiles table
         sqlStatements.Add(GetImportProfilesTableSql());
 
-        // FR-IMPORT-1.3: Import Rules table
+        // Import Rules table
         sqlStatements.Add(GetImportRulesTableSql());
 
         sqlStatements.Add(GetDatabaseViewSettingsTableSql());
@@ -1034,10 +1034,10 @@ public static class SQLiteSchemaDefinition
         // Templates table
         sqlStatements.AddRange(GetTemplatesTableSql());
 
-        // FR-IMPORT-1.2: Import Profiles table
+        // Import Profiles table
         sqlStatements.Add(GetImportProfilesTableSql());
 
-        // FR-IMPORT-1.3: Import Rules table
+        // Import Rules table
         sqlStatements.Add(GetImportRulesTableSql());
 
         sqlStatements.Add(GetDatabaseViewSettingsTableSql());
