@@ -24,7 +24,7 @@ public static class SQLiteSchemaDefinition
             $"    Comment VARCHAR({DBConstants.MaxLengthComment}), " +
             $"    Year SHORT, " +
             $"    YearConstraint CHAR(1) NOT NULL, " +
-            $"    Currency VARCHAR(3) NOT NULL, " +
+            $"    Currency VARCHAR({Defs.i_A_Currency_MaxLength}) NOT NULL, " +
             $"    WriteProtect CHAR(1) NOT NULL, " +
             $"    DBVersion SHORT NOT NULL, " +
             $"    CONSTRAINT check_YearConstraint_Wert CHECK ( " +
@@ -764,7 +764,7 @@ public static class SQLiteSchemaDefinition
             $"EXISTS (WITH RECURSIVE ancestors(id, parent, archived) AS " +
             $"(SELECT AccountID, ParentAccountID, IsArchived FROM Accounts WHERE AccountID = {accountId} " +
             $"UNION ALL SELECT a.AccountID, a.ParentAccountID, a.IsArchived FROM Accounts a JOIN ancestors p " +
-            $"ON a.AccountID = p.parent WHERE p.id <> 0) SELECT 1 FROM ancestors WHERE archived = '{DBConstants.ValArchived}')";
+            $"ON a.AccountID = p.parent WHERE p.id <> {DBConstants.RootAccountId}) SELECT 1 FROM ancestors WHERE archived = '{DBConstants.ValArchived}')";
     }
 
     internal static string[] GetArchiveGuardsSql()

@@ -136,14 +136,14 @@ namespace PrilaRio.AccessImporter
                   WriteProtect, DBVersion)
                VALUES (@id, @username, @comment, @year, @yearConstraint, @currency, @writeProtect, @dbVersion)";
 
-                    AddParameter(sqliteCmd, "@id", GetSafeValue(reader, "ID", 1));
+                    AddParameter(sqliteCmd, "@id", GetSafeValue(reader, "ID", DBConstants.GeneralRecordId));
                     AddParameter(sqliteCmd, "@username", GetSafeString(reader, "Benutzername"));
                     AddParameter(sqliteCmd, "@comment", GetSafeString(reader, "Kommentar"));
                     AddParameter(sqliteCmd, "@year", GetSafeValue(reader, "Jahr", null));
                     AddParameter(sqliteCmd, "@yearConstraint", ConvertBoolean(GetSafeString(reader, "Jahrbindung")));
                     AddParameter(sqliteCmd, "@currency", GetSafeString(reader, "Waehrung") ?? "€");
                     AddParameter(sqliteCmd, "@writeProtect", ConvertBoolean(GetSafeString(reader, "Schreibschutz")));
-                    AddParameter(sqliteCmd, "@dbVersion", 7);
+                    AddParameter(sqliteCmd, "@dbVersion", DBConstants.MaxDBVersion);
                     
                     sqliteCmd.ExecuteNonQuery();
                 }
@@ -153,10 +153,10 @@ namespace PrilaRio.AccessImporter
                 // General table might not exist in older databases
                 // Insert default general record
                 using SqliteCommand sqliteCmd = _sqliteConnection.CreateCommand();
-                sqliteCmd.CommandText = @"INSERT INTO General (
+                sqliteCmd.CommandText = $@"INSERT INTO General (
                ID, YearConstraint, Currency,
                WriteProtect, DBVersion)
-            VALUES (1, 0, '€', 0, 7)";
+            VALUES ({DBConstants.GeneralRecordId}, {DBConstants.ValRecordOutsideYearProhibited}, '{DBConstants.DefaultCurrency}', {DBConstants.ValWriteAllowed}, {DBConstants.MaxDBVersion})";
                 sqliteCmd.ExecuteNonQuery();
             }
         }
@@ -203,7 +203,7 @@ namespace PrilaRio.AccessImporter
                 int accountType = MapAccountType(accountTypeName, accountTypes);
                 
                 // If still no type found, try to infer from account name
-                if (accountType == 0)
+                if (accountType == (int)AccountTyp.Invalid)
                 {
                     accountType = InferAccountTypeFromName(accountName);
                 }
@@ -216,7 +216,7 @@ namespace PrilaRio.AccessImporter
                 AddParameter(sqliteCmd, "@description", GetSafeString(reader, "Beschreibung"));
                 AddParameter(sqliteCmd, "@type", accountType);
                 AddParameter(sqliteCmd, "@bookable", ConvertBoolean(GetSafeString(reader, "Buchbar")));
-                AddParameter(sqliteCmd, "@parentId", GetSafeValue(reader, "Oberkonto", 0));
+                AddParameter(sqliteCmd, "@parentId", GetSafeValue(reader, "Oberkonto", DBConstants.RootAccountId));
                 AddParameter(sqliteCmd, "@startBalance", GetSafeValue(reader, "Startbetrag", null));
                 AddParameter(sqliteCmd, "@creationDate", GetSafeDateTime(reader, "Erstelldatum") ?? DateTime.Now);
                 AddParameter(sqliteCmd, "@changeDate", GetSafeDateTime(reader, "Datum_Letzte_Aenderung"));

@@ -76,7 +76,7 @@ namespace PrilaRio.AccessImporter
                         break;
                     case "--help":
                         PrintUsage();
-                        return 0;
+                        return ImporterExitCodes.Success;
                 }
             }
 
