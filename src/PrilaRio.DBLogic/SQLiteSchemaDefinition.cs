@@ -56,7 +56,7 @@ public static class SQLiteSchemaDefinition
     /// <returns>SQL INSERT statement for default General table data.</returns>
     public static string GetGeneralDefaultDataSql()
     {
-        string generalDefaultData =
+        return
             $"INSERT INTO General (" +
             $"    ID, " +
             $"    YearConstraint, " +
@@ -68,8 +68,6 @@ public static class SQLiteSchemaDefinition
             $"    {DBConstants.ValWriteAllowed}, " +
             $"    '{DBConstants.DefaultCurrency}', " +
             $"    {DBConstants.MaxDBVersion});";
-
-        return generalDefaultData;
     }
 
     /// <summary>
