@@ -153,10 +153,7 @@ namespace PrilaRio.AccessImporter
                 // General table might not exist in older databases
                 // Insert default general record
                 using SqliteCommand sqliteCmd = _sqliteConnection.CreateCommand();
-                sqliteCmd.CommandText = $@"INSERT INTO General (
-               ID, YearConstraint, Currency,
-               WriteProtect, DBVersion)
-            VALUES ({DBConstants.GeneralRecordId}, {DBConstants.ValRecordOutsideYearProhibited}, '{DBConstants.DefaultCurrency}', {DBConstants.ValWriteAllowed}, {DBConstants.MaxDBVersion})";
+                sqliteCmd.CommandText = SQLiteSchemaDefinition.GetGeneralDefaultDataSql();
                 sqliteCmd.ExecuteNonQuery();
             }
         }
